@@ -57,8 +57,6 @@ public class ManagerPlatformer : MonoBehaviour {
 			dodajUlog(polje, iznos);
 			GameObject cip = GameObject.Find(imeCipa(iznos));
 			GameObject mesto = GameObject.Find(polje);
-			if (!cip || !mesto)
-				continue;
 			var pozicija = mesto.transform.position;
 			pozicija.y = cip.transform.position.y;
 			GameObject novi = (GameObject)Instantiate(cip, pozicija, cip.transform.rotation);

@@ -20,6 +20,7 @@ public class ManagerPlatformerTests : NaStolu
         Komande("click btnHist");
         Assert.Equal("12", Tekst("last1"));
         Assert.Equal("3", Tekst("last10"));
+        Assert.Equal(10, PlayerPrefs.GetString("istorija").Split(',').Length);
     }
 
     [Fact]
