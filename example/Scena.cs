@@ -162,7 +162,7 @@ public static class Scena
         ? "\"" + t.text + "\"" : "texture " + (o.GetComponent<GUITexture>().texture?.name ?? "none");
 
     /// <summary>One frame, then what changed on the GUI layer.</summary>
-    public static void Okvir()
+    static void Okvir()
     {
         float t = Time.time;
         Engine.Frame();
@@ -181,7 +181,7 @@ public static class Scena
 
     static void Pisi(float t, string tekst) => izlaz.WriteLine($"  {t,6:0.00}s {tekst}");
 
-    public static void Sekunde(float sekunde)
+    static void Sekunde(float sekunde)
     {
         for (int i = (int)Math.Round(sekunde / Engine.step); i > 0; i--) Okvir();
     }

@@ -6,15 +6,22 @@ public class KomponenteTests
 {
     public KomponenteTests() => Engine.Reset();
 
+    static Transform Meta(float x, float y, float z)
+    {
+        var meta = new GameObject("meta");
+        meta.transform.position = new Vector3(x, y, z);
+        return meta.transform;
+    }
+
     static Touch Dodir(float x, float dx) =>
         new Touch { phase = TouchPhase.Moved, position = new Vector2(x, 100), deltaPosition = new Vector2(dx, 0) };
 
     [Fact]
     public void OrbitTouchZoomsAndTurns()
     {
-        var meta = new GameObject("meta");
+        var meta = Meta(0, 0, 0);
         var orbit = new GameObject("kamera").AddComponent<OrbitTouch>();
-        orbit.target = meta.transform;
+        orbit.target = meta;
         Engine.Frame();
         Input.touches = new[] { Dodir(100, -10), Dodir(130, 10) };
         Engine.Frame();
@@ -24,7 +31,7 @@ public class KomponenteTests
         Engine.Frame();
         Assert.Equal(20, orbit.transform.eulerAngles.y, 2);
 
-        meta.transform.rotation = Quaternion.Euler(0, 0, 180);
+        meta.rotation = Quaternion.Euler(0, 0, 180);
         Engine.Frame();
         Assert.Equal(0, Quaternion.Angle(Quaternion.identity, orbit.transform.rotation), 2);
     }
@@ -32,10 +39,9 @@ public class KomponenteTests
     [Fact]
     public void SmoothFollow2DEasesXAndY()
     {
-        var meta = new GameObject("meta");
-        meta.transform.position = new Vector3(10, 5, 7);
+        var meta = Meta(10, 5, 7);
         var prati = new GameObject("prati").AddComponent<SmoothFollow2D>();
-        prati.target = meta.transform;
+        prati.target = meta;
         Engine.Run(0.2f);
         Assert.InRange(prati.transform.position.x, 1, 9);
         Assert.InRange(prati.transform.position.y, 0.5f, 4.5f);
@@ -48,11 +54,10 @@ public class KomponenteTests
     [Fact]
     public void FollowTransformCopiesPositionAndFacingOnlyWithFaceForward()
     {
-        var meta = new GameObject("meta");
-        meta.transform.position = new Vector3(1, 2, 3);
-        meta.transform.rotation = Quaternion.Euler(0, 90, 0);
+        var meta = Meta(1, 2, 3);
+        meta.rotation = Quaternion.Euler(0, 90, 0);
         var prati = new GameObject("prati").AddComponent<FollowTransform>();
-        prati.targetTransform = meta.transform;
+        prati.targetTransform = meta;
         Engine.Frame();
         Assert.Equal(new Vector3(1, 2, 3), prati.transform.position);
         Assert.Equal(1, prati.transform.forward.z, 4);
@@ -64,10 +69,9 @@ public class KomponenteTests
     [Fact]
     public void FollowerStaysOneAbove()
     {
-        var meta = new GameObject("meta");
-        meta.transform.position = new Vector3(1, 2, 3);
+        var meta = Meta(1, 2, 3);
         var prati = new GameObject("prati").AddComponent<follower>();
-        prati.objectToFollow = meta.transform;
+        prati.objectToFollow = meta;
         prati.offset = new Vector3(5, 5, 5);
         Engine.Frame();
         Assert.Equal(new Vector3(1, 3, 3), prati.transform.position);
@@ -76,16 +80,15 @@ public class KomponenteTests
     [Fact]
     public void SmoothLookAtTurnsTowardItsTarget()
     {
-        var meta = new GameObject("meta");
-        meta.transform.position = new Vector3(10, 0, 0);
+        var meta = Meta(10, 0, 0);
         var gleda = new GameObject("kamera").AddComponent<SmoothLookAt>();
-        gleda.target = meta.transform;
+        gleda.target = meta;
         Engine.Frame();
         Assert.InRange(gleda.transform.forward.x, 0.01f, 0.9f);
         Engine.Run(2);
         Assert.Equal(1, gleda.transform.forward.x, 3);
         gleda.target = null;
-        meta.transform.position = new Vector3(0, 0, 10);
+        meta.position = new Vector3(0, 0, 10);
         Engine.Frame();
         Assert.Equal(1, gleda.transform.forward.x, 3);
     }

@@ -68,11 +68,11 @@ namespace UnityEngine
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new Quaternion(N.Quaternion.Slerp(a.q, b.q, Math.Clamp(t, 0, 1)));
         public static float Angle(Quaternion a, Quaternion b) => 2 * MathF.Acos(Math.Min(1, Math.Abs(N.Quaternion.Dot(a.q, b.q)))) / Rad;
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-        public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+        /// <summary>Faces forward with the world's up kept up.</summary>
+        public static Quaternion LookRotation(Vector3 forward)
         {
             var z = forward.normalized;
-            var x = Vector3.Cross(up, z).normalized;
+            var x = Vector3.Cross(Vector3.up, z).normalized;
             if (x.magnitude == 0) x = Vector3.Cross(Vector3.forward, z).normalized;
             var y = Vector3.Cross(z, x);
             // System.Numerics keeps the images of the axes in its rows.
