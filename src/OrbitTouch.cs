@@ -76,9 +76,9 @@ public class OrbitTouch : MonoBehaviour {
  
            
        }
-	   // Spreading the fingers zooms in. For example, a 20 px delta at pinchRatio 1 brings the
-	   // camera 2 units closer.
-	   distance-=pinchDistanceDelta*0.1f;
+	   // Spreading the fingers zooms in, no closer than 1 unit. For example, a 20 px delta at
+	   // pinchRatio 1 brings the camera 2 units closer.
+	   distance=Mathf.Max(distance-pinchDistanceDelta*0.1f, 1.0f);
    }
 		
 		// Every moving touch adds rotation, so both fingers of a pinch also orbit. For example, 10

@@ -37,7 +37,7 @@ public class ucitajHS : MonoBehaviour
 	public virtual void  OnGUI()
 	{
 		GUI.skin = Style;
-		GUI.skin.textField.fontSize = (int) (UnityEngine.Screen.width / 800 * 20);
+		GUI.skin.textField.fontSize = (int) (UnityEngine.Screen.width / 800f * 20);
 		if (displayed)
 		{
 			imeIgraca = GUI.TextField(new Rect(UnityEngine.Screen.width * 0.55f, UnityEngine.Screen.height * 0.3f, UnityEngine.Screen.width * 0.2f, UnityEngine.Screen.height * 0.05f), imeIgraca, 16);
@@ -52,9 +52,9 @@ public class ucitajHS : MonoBehaviour
 	public static IEnumerator ucitajHS0()
 	{
 		GameObject.Find("poeniIgraca").GetComponent<GUIText>().text = RuntimeServices.op_Addition(ManagerPlatformer.dajPoene().ToString(), " pts");
-		string imeesk = imeIgraca.Replace(" ", "%20");
+		string imeesk = Uri.EscapeDataString(imeIgraca);
 		imeesk = imeesk.Replace("-", "_");
-		imeesk = imeesk.Replace(",", ".");
+		imeesk = imeesk.Replace("%2C", ".");
 		string url = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://www.scores-host.example/rulet/upisi.php?ID=", ManagerPlatformer.dajId().ToString()), "&"), "ime="), imeesk), "&skor="), ManagerPlatformer.dajPoene().ToString());
 		WWWForm form = new WWWForm();
 		WWW www = new WWW(url);

@@ -34,6 +34,10 @@ public class KomponenteTests
         meta.rotation = Quaternion.Euler(0, 0, 180);
         Engine.Frame();
         Assert.Equal(0, Quaternion.Angle(Quaternion.identity, orbit.transform.rotation), 2);
+
+        Input.touches = new[] { Dodir(0, -500), Dodir(1000, 500) };
+        Engine.Frame();
+        Assert.Equal(1, orbit.transform.position.magnitude, 3);
     }
 
     [Fact]

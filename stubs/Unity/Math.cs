@@ -150,6 +150,7 @@ namespace UnityEngine
         public const float PI = MathF.PI;
         public static float Abs(float f) => Math.Abs(f);
         public static float Sign(float f) => f >= 0 ? 1 : -1;
+        public static float Max(float a, float b) => Math.Max(a, b);
 
         /// <summary>
         /// Eases current toward target as a critically damped spring that settles in about smoothTime,
