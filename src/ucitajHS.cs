@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Array = System.Array;
 
 [Serializable]
 public class ucitajHS : MonoBehaviour
@@ -51,39 +48,40 @@ public class ucitajHS : MonoBehaviour
 	}
 	public static IEnumerator ucitajHS0()
 	{
-		GameObject.Find("poeniIgraca").GetComponent<GUIText>().text = RuntimeServices.op_Addition(ManagerPlatformer.dajPoene().ToString(), " pts");
+		GameObject.Find("poeniIgraca").GetComponent<GUIText>().text = ManagerPlatformer.dajPoene().ToString() + " pts";
 		string imeesk = Uri.EscapeDataString(imeIgraca);
 		imeesk = imeesk.Replace("-", "_");
 		imeesk = imeesk.Replace("%2C", ".");
-		string url = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://www.scores-host.example/rulet/upisi.php?ID=", ManagerPlatformer.dajId().ToString()), "&"), "ime="), imeesk), "&skor="), ManagerPlatformer.dajPoene().ToString());
-		WWWForm form = new WWWForm();
+		string url = "http://www.scores-host.example/rulet/upisi.php?ID=" + ManagerPlatformer.dajId().ToString() + "&ime=" + imeesk + "&skor=" + ManagerPlatformer.dajPoene().ToString();
 		WWW www = new WWW(url);
 		// Wait for download to complete
 		yield return www;
 		// assign text to strings
 		if (www.error == null)
 		{
-			string[] skor = www.text.Split("-"[0]);
+			string[] skor = www.text.Split('-');
 			ManagerPlatformer.zapisiID(skor[0]);
-			GameObject.Find("pozicijaIgraca").GetComponent<GUIText>().text = RuntimeServices.op_Addition("Position:", skor[1]);
+			GameObject.Find("pozicijaIgraca").GetComponent<GUIText>().text = "Position:" + skor[1];
 		}
 	}
 	public static IEnumerator bj()
 	{
 		string url = "http://www.scores-host.example/rulet/globalHS.php";
-		WWWForm form = new WWWForm();
 		WWW www = new WWW(url);
 		yield return www;
 		if (www.error == null)
 		{
 			string tekst = www.text;
-			playerEntries = tekst.Split(","[0]);
-			playerNamePull = new string[((Array) playerEntries).Length];
-			playerScorePull = new string[((Array) playerEntries).Length];
-			playerFlagPull = new string[((Array) playerEntries).Length];
-			for (int i = 0; i < ((Array) playerEntries).Length; playerNamePull[i] = playerData[0], playerScorePull[i] = playerData[1], playerFlagPull[i] = playerData[2], i++)
+			playerEntries = tekst.Split(',');
+			playerNamePull = new string[playerEntries.Length];
+			playerScorePull = new string[playerEntries.Length];
+			playerFlagPull = new string[playerEntries.Length];
+			for (int i = 0; i < playerEntries.Length; i++)
 			{
-				playerData = playerEntries[i].Split("-"[0]);
+				playerData = playerEntries[i].Split('-');
+				playerNamePull[i] = playerData[0];
+				playerScorePull[i] = playerData[1];
+				playerFlagPull[i] = playerData[2];
 			}
 			populateHS();
 		}
@@ -124,20 +122,20 @@ public class ucitajHS : MonoBehaviour
 	private static string obradi(string broj)
 	{
 		string skor = string.Empty;
-		int br = UnityBuiltins.parseInt(broj);
+		int br = int.Parse(broj);
 		if (br / 1000000000>0)
 		{
-			skor = RuntimeServices.op_Addition((br / 1000000000).ToString(), " B");
+			skor = (br / 1000000000).ToString() + " B";
 		}
 		else
 		{
 			if (br / 1000000>0)
 			{
-				skor = RuntimeServices.op_Addition((br / 1000000).ToString(), " M");
+				skor = (br / 1000000).ToString() + " M";
 			}
 			else if (br / 1000>0)
 			{
-				skor = RuntimeServices.op_Addition((br / 1000).ToString(), " K");
+				skor = (br / 1000).ToString() + " K";
 			}
 			else
 			{

@@ -270,8 +270,6 @@ namespace UnityEngine
         }
     }
 
-    public class WWWForm { }
-
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);

@@ -1,7 +1,5 @@
-// Stand-in for the UnityScript and Boo runtimes: UnityScript.Lang.Array, UnityBuiltins.parseInt and
-// Boo.Lang.Runtime.RuntimeServices.op_Addition.
+// Stand-in for the UnityScript runtime: UnityScript.Lang.Array.
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityScript.Lang
 {
@@ -14,18 +12,5 @@ namespace UnityScript.Lang
         public int length => items.Count;
         public object this[int index] { get => items[index]; set => items[index] = value; }
         public override string ToString() => string.Join(",", items);
-    }
-
-    public static class UnityBuiltins
-    {
-        public static int parseInt(string value) => int.Parse(value, CultureInfo.InvariantCulture);
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static string op_Addition(string lhs, string rhs) => lhs + rhs;
     }
 }
