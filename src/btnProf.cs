@@ -27,8 +27,8 @@ public class btnProf : MonoBehaviour
             ucitajHS.displayed = true;
             // Both coroutines run on this button, so deactivating or destroying its object stops
             // them.
-            StartCoroutine_Auto(ucitajHS.ucitajHS0());
-            StartCoroutine_Auto(ucitajHS.bj());
+            StartCoroutine(ucitajHS.upisiSkor());
+            StartCoroutine(ucitajHS.ucitajGlobalHS());
         }
         else
         {

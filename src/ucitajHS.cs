@@ -41,12 +41,12 @@ public class ucitajHS : MonoBehaviour
 			if (GUI.Button(new Rect(UnityEngine.Screen.width * 0.75f, UnityEngine.Screen.height * 0.3f, UnityEngine.Screen.width * 0.05f, UnityEngine.Screen.height * 0.05f), "OK"))
 			{
 				ManagerPlatformer.sacuvajIme(imeIgraca);
-				StartCoroutine(ucitajHS0());
-				StartCoroutine(bj());
+				StartCoroutine(upisiSkor());
+				StartCoroutine(ucitajGlobalHS());
 			}
 		}
 	}
-	public static IEnumerator ucitajHS0()
+	public static IEnumerator upisiSkor()
 	{
 		GameObject.Find("poeniIgraca").GetComponent<GUIText>().text = ManagerPlatformer.dajPoene().ToString() + " pts";
 		string imeesk = Uri.EscapeDataString(imeIgraca);
@@ -64,7 +64,7 @@ public class ucitajHS : MonoBehaviour
 			GameObject.Find("pozicijaIgraca").GetComponent<GUIText>().text = "Position:" + skor[1];
 		}
 	}
-	public static IEnumerator bj()
+	public static IEnumerator ucitajGlobalHS()
 	{
 		string url = "http://www.scores-host.example/rulet/globalHS.php";
 		WWW www = new WWW(url);

@@ -121,7 +121,6 @@ namespace UnityEngine
     {
         /// <summary>Runs to the first yield at once; ends with its object.</summary>
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
     }
 
     public class Collider : Behaviour
