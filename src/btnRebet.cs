@@ -23,23 +23,23 @@ public class btnRebet : MonoBehaviour {
     ManagerPlatformer.ulozeno = 0;
     // Only chips named "cipTabla" are removed from each of the five chip tags; other objects with
     // these tags stay.
-    var cipoviTabla1 = GameObject.FindGameObjectsWithTag("cip1") as GameObject[];
+    var cipoviTabla1 = GameObject.FindGameObjectsWithTag("cip1");
     foreach(GameObject cipTabla in cipoviTabla1)
     { if(cipTabla.name=="cipTabla") GameObject.Destroy(cipTabla); }
     
-    var cipoviTabla2 = GameObject.FindGameObjectsWithTag("cip2") as GameObject[];
+    var cipoviTabla2 = GameObject.FindGameObjectsWithTag("cip2");
     foreach(GameObject cipTabla in cipoviTabla2)
     { if(cipTabla.name=="cipTabla") GameObject.Destroy(cipTabla); }
     
-    var cipoviTabla3 = GameObject.FindGameObjectsWithTag("cip3") as GameObject[];
+    var cipoviTabla3 = GameObject.FindGameObjectsWithTag("cip3");
     foreach(GameObject cipTabla in cipoviTabla3)
     { if(cipTabla.name=="cipTabla") GameObject.Destroy(cipTabla); }
     
-    var cipoviTabla4 = GameObject.FindGameObjectsWithTag("cip4") as GameObject[];
+    var cipoviTabla4 = GameObject.FindGameObjectsWithTag("cip4");
     foreach(GameObject cipTabla in cipoviTabla4)
     { if(cipTabla.name=="cipTabla") GameObject.Destroy(cipTabla); }
     
-    var cipoviTabla5 = GameObject.FindGameObjectsWithTag("cip5") as GameObject[];
+    var cipoviTabla5 = GameObject.FindGameObjectsWithTag("cip5");
     foreach(GameObject cipTabla in cipoviTabla5)
     { if(cipTabla.name=="cipTabla") GameObject.Destroy(cipTabla); }
     

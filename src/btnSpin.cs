@@ -28,11 +28,11 @@ public class btnSpin : MonoBehaviour {
     msgT.GetComponent<GUIText>().text = "Place your bet before spin!"; 
     var pos = msgO.transform.position;
     // A message is shown by moving it to x = 0 and hidden by moving it back to x = 2.
-    pos.x = (float)0;  // svetlica iskoci
+    pos.x = 0;  // svetlica iskoci
     msgO.transform.position = pos;
     yield return new WaitForSeconds(2);
     pos = msgO.transform.position;
-    pos.x = (float)2;  // svetlica iskoci
+    pos.x = 2;  // svetlica iskoci
     msgO.transform.position = pos;
   }
   else
@@ -45,11 +45,11 @@ public class btnSpin : MonoBehaviour {
     {
       msgT.GetComponent<GUIText>().text = "You don't have enough chips to place that bet!"; 
       var pos = msgO.transform.position;
-      pos.x = (float)0;  // svetlica iskoci
+      pos.x = 0;  // svetlica iskoci
       msgO.transform.position = pos;
       yield return new WaitForSeconds(2);
       pos = msgO.transform.position;
-      pos.x = (float)2;  // svetlica iskoci
+      pos.x = 2;  // svetlica iskoci
       msgO.transform.position = pos;
     }
 	}

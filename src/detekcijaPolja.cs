@@ -356,7 +356,7 @@ public class detekcijaPolja : MonoBehaviour {
       yield return new WaitForSeconds(3);
    iTween.MoveTo(GameObject.Find("broj"),iTween.Hash("position", new Vector3(2,0.5f,1),"easetype",iTween.EaseType.easeInOutSine,"time",1.0f));
    iTween.MoveTo(kamer2,iTween.Hash("position", new Vector3(-9.1074f,20,-60.49449f),"easetype",iTween.EaseType.easeInOutSine,"time",2.0f));
-     SmoothLookAt look = (SmoothLookAt) Camera.main.GetComponent(typeof(SmoothLookAt));
+     SmoothLookAt look = Camera.main.GetComponent<SmoothLookAt>();
      look.target=null;
      yield return new WaitForSeconds (2);  
      iTween.RotateTo(kamer2,iTween.Hash("rotation", new Vector3(90,-90,0),"easetype",iTween.EaseType.easeInOutSine,"time",1.0f));
@@ -420,11 +420,11 @@ public class detekcijaPolja : MonoBehaviour {
       ManagerPlatformer.dodajNaBalans(10000);
       msgT.GetComponent<GUIText>().text = "Additional 10,000 chips were added to your balance!"; 
       var pos = msgO.transform.position;
-      pos.x = (float)0;  // svetlica iskoci
+      pos.x = 0;  // svetlica iskoci
       msgO.transform.position = pos;
       yield return new WaitForSeconds(2);
       pos = msgO.transform.position;
-      pos.x = (float)2;  // svetlica iskoci
+      pos.x = 2;  // svetlica iskoci
       msgO.transform.position = pos;
     }
    }

@@ -10,7 +10,7 @@ public class follower : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () {
   // Start overwrites any offset set in the inspector.
-  offset = new Vector3((float)0,(float)1,(float)0);
+  offset = new Vector3(0,1,0);
 	}
 	
 	// Update is called once per frame

@@ -9,7 +9,7 @@ public class resize : MonoBehaviour {
 	private GUITexture myGUITexture;
 
 	public virtual void Awake () {
-		myGUITexture = (GUITexture)gameObject.GetComponent("GUITexture");
+		myGUITexture = gameObject.GetComponent<GUITexture>();
 	}
 
 

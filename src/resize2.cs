@@ -8,7 +8,7 @@ public class resize2 : MonoBehaviour
 	private GUIText myGUITexture;
 	public virtual void  Awake()
 	{
-		myGUITexture = (GUIText) gameObject.GetComponent("GUIText");
+		myGUITexture = gameObject.GetComponent<GUIText>();
 	}
 	public virtual void  Start()
 	{

@@ -76,7 +76,7 @@ public class rotacijaTocka : MonoBehaviour
 		ManagerPlatformer.skiniUlog();
 		padaBrojac = UnityEngine.Random.Range(220, 330);
 		iTween.MoveTo(kamer, iTween.Hash("position", new Vector3(- 2f, 14.1f, - 14.4f), "easetype", iTween.EaseType.easeInOutExpo, "time", 3f));
-		((SmoothLookAt) Camera.main.GetComponent(typeof(SmoothLookAt))).target = GameObject.Find("rulet").transform;
+		Camera.main.GetComponent<SmoothLookAt>().target = GameObject.Find("rulet").transform;
 		brzinaKugle = 30;
 		kugl.transform.position = new Vector3(- 2.6f, 4, - 12);
 		kugl.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
@@ -86,7 +86,7 @@ public class rotacijaTocka : MonoBehaviour
 		kugl.GetComponent<Rigidbody>().AddForce(Vector3.right*30);
 		brzinaTocka = 40;
 		yield return new WaitForSeconds(6);
-		((SmoothLookAt) Camera.main.GetComponent(typeof(SmoothLookAt))).target = kugl.transform;
+		Camera.main.GetComponent<SmoothLookAt>().target = kugl.transform;
 	}
 	public virtual void  Main()
 	{

@@ -59,8 +59,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 
         /// <summary>Calls the method on every component of the object; an IEnumerator result runs as a coroutine.</summary>
         public void SendMessage(string methodName) => SendMessage(methodName, null);
@@ -82,8 +80,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
     }
 
     public enum Space { World, Self }
