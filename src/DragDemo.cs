@@ -50,10 +50,8 @@ public class DragDemo : MonoBehaviour {
 		gameObject.name = "cipTabla";
 		
 		Vector3 rotation = novi.transform.rotation.eulerAngles;
-		var angle = 90;
-		rotation.y = angle;
-		var Rotation = Quaternion.Euler(rotation);
-		novi.transform.rotation = Rotation;
+		rotation.y = 90;
+		novi.transform.rotation = Quaternion.Euler(rotation);
 		
 		screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 		
@@ -65,15 +63,13 @@ public class DragDemo : MonoBehaviour {
 		curScreenPoint = new Vector3( Input.mousePosition.x, Input.mousePosition.y, screenPoint.z );
 		curPosition = Camera.main.ScreenToWorldPoint( curScreenPoint ) + offset;
 		
-		var tempX = curPosition.x;
 		var tempPosX = transform.position;
-		tempPosX.x = tempX;
+		tempPosX.x = curPosition.x;
 		transform.position = tempPosX;
 		
 		// X follows the cursor exactly, while Z follows it shifted by 3 units.
-		var tempZ = curPosition.z - 3;
 		var tempPos = transform.position;
-		tempPos.z = tempZ;
+		tempPos.z = curPosition.z - 3;
 		transform.position = tempPos;
 	}
 
@@ -117,19 +113,17 @@ public class DragDemo : MonoBehaviour {
 				vukao = false;
 				postavio = true;
 				pustio = false;
-				GameObject temp = GetClosestObject("tablaC");
+				GameObject polje = GetClosestObject("tablaC");
 				// With its collider off, the placed chip gets no more trigger or mouse events, so
 				// it cannot be dragged or counted twice.
 				GetComponent<Collider>().enabled = false;
-				temp.GetComponent<Renderer>().enabled = false;
-				var temp1 = temp.transform.position.x;
-				var temp2 = transform.position;
-				temp2.x = temp1;
-				transform.position = temp2;
-				temp1 = temp.transform.position.z;
-				temp2 = transform.position;
-				temp2.z = temp1;
-				transform.position = temp2;
+				polje.GetComponent<Renderer>().enabled = false;
+				var pozicija = transform.position;
+				pozicija.x = polje.transform.position.x;
+				transform.position = pozicija;
+				pozicija = transform.position;
+				pozicija.z = polje.transform.position.z;
+				transform.position = pozicija;
 				
 				int vrednostCipa = 0;
 				
@@ -149,7 +143,7 @@ public class DragDemo : MonoBehaviour {
 				else if (tagBroj == "cip5")
 					vrednostCipa = 1000000;
 				
-				ManagerPlatformer.dodajUlog(temp.name, vrednostCipa);
+				ManagerPlatformer.dodajUlog(polje.name, vrednostCipa);
 				resetujHihlighte();
 			}
 		}

@@ -25,30 +25,25 @@ public class btnClear : MonoBehaviour
     /// </summary>
     public static void ocistiTablu()
     {
-        var sradi = GameObject.FindGameObjectsWithTag("cip1");
-        int i = 0;
-        for (var j = sradi.Length; i < j; i++)
-            if (sradi[i].name == "cipTabla")
-                Destroy(sradi[i]);
-        sradi = GameObject.FindGameObjectsWithTag("cip2");
-        int j2 = 0;
-        for (var k = sradi.Length; j2 < k; j2++)
-            if (sradi[j2].name == "cipTabla")
-                Destroy(sradi[j2]);
-        sradi = GameObject.FindGameObjectsWithTag("cip3");
-        int k2 = 0;
-        for (var l = sradi.Length; k2 < l; k2++)
-            if (sradi[k2].name == "cipTabla")
-                Destroy(sradi[k2]);
-        sradi = GameObject.FindGameObjectsWithTag("cip4");
-        int l2 = 0;
-        for (var m = sradi.Length; l2 < m; l2++)
-            if (sradi[l2].name == "cipTabla")
-                Destroy(sradi[l2]);
-        int m2 = 0;
-        sradi = GameObject.FindGameObjectsWithTag("cip5");
-        for (var n = sradi.Length; m2 < n; m2++)
-            if (sradi[m2].name == "cipTabla")
-                Destroy(sradi[m2]);
+        var cipovi = GameObject.FindGameObjectsWithTag("cip1");
+        for (var i = 0; i < cipovi.Length; i++)
+            if (cipovi[i].name == "cipTabla")
+                Destroy(cipovi[i]);
+        cipovi = GameObject.FindGameObjectsWithTag("cip2");
+        for (var i = 0; i < cipovi.Length; i++)
+            if (cipovi[i].name == "cipTabla")
+                Destroy(cipovi[i]);
+        cipovi = GameObject.FindGameObjectsWithTag("cip3");
+        for (var i = 0; i < cipovi.Length; i++)
+            if (cipovi[i].name == "cipTabla")
+                Destroy(cipovi[i]);
+        cipovi = GameObject.FindGameObjectsWithTag("cip4");
+        for (var i = 0; i < cipovi.Length; i++)
+            if (cipovi[i].name == "cipTabla")
+                Destroy(cipovi[i]);
+        cipovi = GameObject.FindGameObjectsWithTag("cip5");
+        for (var i = 0; i < cipovi.Length; i++)
+            if (cipovi[i].name == "cipTabla")
+                Destroy(cipovi[i]);
     }
 }
