@@ -22,7 +22,4 @@ public class resize2 : MonoBehaviour
 		myGUIText.pixelOffset = pomoc1;
 		myGUIText.fontSize = (int) (myGUIText.fontSize * ratio);
 	}
-	public virtual void  Main()
-	{
-	}
 }

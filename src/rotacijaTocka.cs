@@ -5,19 +5,12 @@ using UnityEngine;
 [Serializable]
 public class rotacijaTocka : MonoBehaviour
 {
-	[NonSerialized]
 	private static float brzinaTocka;
-	[NonSerialized]
 	private static GameObject kugl;
-	[NonSerialized]
 	private static bool pada;
-	[NonSerialized]
 	public static int padaBrojac;
-	[NonSerialized]
 	public static string state;
-	[NonSerialized]
 	private static GameObject kamer;
-	[NonSerialized]
 	private static float brzinaKugle;
 	public virtual void  Start()
 	{
@@ -87,8 +80,5 @@ public class rotacijaTocka : MonoBehaviour
 		brzinaTocka = 40;
 		yield return new WaitForSeconds(6);
 		Camera.main.GetComponent<SmoothLookAt>().target = kugl.transform;
-	}
-	public virtual void  Main()
-	{
 	}
 }

@@ -14,7 +14,4 @@ public class skloniIns : MonoBehaviour
 	{
 		UnityEngine.Object.Destroy(GameObject.Find("msgInstr"));
 	}
-	public virtual void  Main()
-	{
-	}
 }

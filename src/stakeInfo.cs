@@ -23,7 +23,4 @@ public class stakeInfo : MonoBehaviour
 			betField.GetComponent<GUIText>().text = ManagerPlatformer.ulozeno.ToString("n0");
 		}
 	}
-	public virtual void  Main()
-	{
-	}
 }

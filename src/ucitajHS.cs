@@ -5,23 +5,15 @@ using UnityEngine;
 [Serializable]
 public class ucitajHS : MonoBehaviour
 {
-	[NonSerialized]
 	private static string[] playerEntries;
-	[NonSerialized]
 	private static string[] playerData;
-	[NonSerialized]
 	private static string[] playerNamePull;
-	[NonSerialized]
 	private static string[] playerScorePull;
-	[NonSerialized]
 	private static string[] playerFlagPull;
 	public int idIgraca;
-	[NonSerialized]
 	private static string pozicijaNaListi;
-	[NonSerialized]
 	public static bool displayed;
 	public GUISkin Style;
-	[NonSerialized]
 	private static string imeIgraca = "guest";
 	public virtual void  Start()
 	{
@@ -143,8 +135,5 @@ public class ucitajHS : MonoBehaviour
 			}
 		}
 		return skor;
-	}
-	public virtual void  Main()
-	{
 	}
 }
